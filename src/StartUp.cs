@@ -1,0 +1,24 @@
+/*
+ * Runs once at startup: logs the assembly version, records the current female-only flag in Global,
+ * then applies the saved settings to the Horse definition.
+ */
+using RimWorld;
+using System.Reflection;
+using Verse;
+
+namespace MilkableMares
+{
+    [StaticConstructorOnStartup]
+    public class StartUp
+    {
+        static StartUp()
+        {
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            
+            Log.Message(string.Format("Milkable Mares: v{0}", assembly.GetName().Version));
+
+            Global.lastYogurt = MilkableMaresSettings.disableStallionYogurt;
+            MilkableMaresMod.ChangeDefs();
+        }
+    }
+}
