@@ -17,11 +17,7 @@ namespace UnityEngine
 
 namespace Verse
 {
-    public class ModContentPack
-    {
-        public string RootDir;
-        public ModContentPack(string rootDir) { RootDir = rootDir; }
-    }
+    public class ModContentPack { }
 
     public abstract class Mod
     {
@@ -32,7 +28,7 @@ namespace Verse
             if (modSettings == null)
             {
                 modSettings = new T();
-                if (File.Exists(modSettings.FilePath)) Scribe.Run(modSettings, XElement.Load(modSettings.FilePath));
+                if (File.Exists(modSettings.FilePath)) Scribe_Values.Run(modSettings, XElement.Load(modSettings.FilePath));
             }
             return (T)modSettings;
         }
@@ -40,9 +36,8 @@ namespace Verse
         public virtual void DoSettingsWindowContents(UnityEngine.Rect inRect) { }
         public virtual void WriteSettings()
         {
-            if (modSettings == null) return;
             var node = new XElement("ModSettings");
-            Scribe.Run(modSettings, null, node);
+            Scribe_Values.Run(modSettings, null, node);
             Directory.CreateDirectory("Config");
             node.Save(modSettings.FilePath);
         }
@@ -54,29 +49,25 @@ namespace Verse
         public virtual void ExposeData() { }
     }
 
-    public static class Scribe
+    public static class Scribe_Values
     {
-        internal static XElement loading, saving;
+        static XElement loading, saving;
         internal static void Run(ModSettings s, XElement load, XElement save = null)
         {
             (loading, saving) = (load, save);
             s.ExposeData();
             (loading, saving) = (null, null);
         }
-    }
 
-    public static class Scribe_Values
-    {
         public static void Look<T>(ref T value, string label, T defaultValue = default, bool forceSave = false)
         {
-            if (Scribe.saving != null && (forceSave || !Equals(value, defaultValue))) Scribe.saving.Add(new XElement(label, value));
-            if (Scribe.loading == null) return;
-            var e = Scribe.loading.Element(label);
+            if (saving != null && (forceSave || !Equals(value, defaultValue))) saving.Add(new XElement(label, value));
+            if (loading == null) return;
+            var e = loading.Element(label);
             value = e == null ? defaultValue : (T)Convert.ChangeType(e.Value, typeof(T), CultureInfo.InvariantCulture);
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class StaticConstructorOnStartup : Attribute { }
 
     public static class Log
@@ -94,7 +85,7 @@ namespace Verse
 
     public static class GenScene
     {
-        public static bool InPlayScene { get; set; }
+        public static bool InPlayScene;
     }
 
     public class CompProperties { }
@@ -161,7 +152,7 @@ namespace RimWorld
     {
         public int milkAmount;
         public int milkIntervalDays;
-        public bool milkFemaleOnly = true;
+        public bool milkFemaleOnly;
     }
 
     public static class MessageTypeDefOf

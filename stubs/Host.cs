@@ -18,7 +18,7 @@ public static class Host
         foreach (var f in Files(dir, "Languages/English/Keyed"))
             foreach (var e in XElement.Load(f).Elements()) Translator.Keyed[e.Name.LocalName] = e.Value;
         var types = Files(dir, "Assemblies", "*.dll").SelectMany(f => Assembly.LoadFrom(f).GetTypes()).ToList();
-        var mods = types.Where(t => t.IsSubclassOf(typeof(Mod))).Select(t => (Mod)Activator.CreateInstance(t, new ModContentPack(dir))).ToList();
+        var mods = types.Where(t => t.IsSubclassOf(typeof(Mod))).Select(t => (Mod)Activator.CreateInstance(t, new ModContentPack())).ToList();
         var defs = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Defs.xml"));
         foreach (var op in Files(dir, "Patches").SelectMany(f => XElement.Load(f).Elements("Operation")))
             foreach (var e in defs.XPathSelectElements(op.Element("xpath").Value)) e.Add(op.Element("value").Elements());
