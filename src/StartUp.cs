@@ -1,5 +1,5 @@
 /*
- * Runs once at startup: logs the assembly version, records the current female-only flag in Global,
+ * Runs once at startup: logs the assembly version, records the current settings in Global,
  * then applies the saved settings to the Horse definition.
  */
 using RimWorld;
@@ -17,6 +17,8 @@ namespace MilkableMares
             
             Log.Message(string.Format("Milkable Mares: v{0}", assembly.GetName().Version));
 
+            Global.lastMilkLevel = MilkableMaresSettings.MilkLevel;
+            Global.lastMilkInterval = MilkableMaresSettings.MilkInterval;
             Global.lastYogurt = MilkableMaresSettings.disableStallionYogurt;
             MilkableMaresMod.ChangeDefs();
         }

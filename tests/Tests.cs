@@ -19,7 +19,9 @@ public class Jobs
         Console.SetOut(Out);
         Directory.CreateDirectory("Config");
         File.WriteAllText(Saved, "<ModSettings><MilkableMares_MilkLevel>12</MilkableMares_MilkLevel></ModSettings>");
-        Mod = Host.Start("../../../..", false)[0];
+        Mod = Host.Start("../../../..", true)[0];
+        Mod.WriteSettings();
+        GenScene.InPlayScene = false;
         Started = Horse.milkAmount;
     }
 
