@@ -79,10 +79,10 @@ namespace MilkableMares
             ls.Gap(32f);
             // Buffers are rebuilt from the value every frame, so plus and minus clicks show up in
             // the field at once.
-            string somebuffer = MilkableMaresSettings.MilkLevel.ToString();
-            ls.TextFieldNumeric<int>(ref MilkableMaresSettings.MilkLevel, ref somebuffer, 1, 9999);
-            string somebuffer2 = MilkableMaresSettings.MilkInterval.ToString();
-            ls.TextFieldNumeric(ref MilkableMaresSettings.MilkInterval, ref somebuffer2, 1, 9999);
+            string milkLevelBuffer = MilkableMaresSettings.MilkLevel.ToString();
+            ls.TextFieldNumeric(ref MilkableMaresSettings.MilkLevel, ref milkLevelBuffer, 1, 9999);
+            string milkIntervalBuffer = MilkableMaresSettings.MilkInterval.ToString();
+            ls.TextFieldNumeric(ref MilkableMaresSettings.MilkInterval, ref milkIntervalBuffer, 1, 9999);
 
 
             ls.NewColumn();
