@@ -43,7 +43,7 @@ namespace MilkableMares
 
             // Column one holds the four labels; the later columns start with 32-unit gaps so their
             // controls line up beside the matching label rows.
-            ls.Label("MilkableMares_MilkSettings".Translate(), -1, null);
+            ls.Label("MilkableMares_MilkSettings".Translate());
             ls.Label("   " + "MilkableMares_EnableYogurtName".Translate(), -1, "MilkableMares_EnableYogurtDesc".Translate());
             ls.Label("   " + "MilkableMares_MilkLevelName".Translate(), -1, "MilkableMares_MilkLevelDesc".Translate());
             ls.Label("   " + "MilkableMares_MilkIntervalName".Translate(), -1, "MilkableMares_MilkIntervalDesc".Translate());
@@ -61,11 +61,11 @@ namespace MilkableMares
 
             // The button call comes first so the button is still drawn when the value is 1; the
             // check then keeps the value at 1 or more.
-            if (ls.ButtonText("-", null) && MilkableMaresSettings.MilkLevel > 1)
+            if (ls.ButtonText("-") && MilkableMaresSettings.MilkLevel > 1)
             {
                 MilkableMaresSettings.MilkLevel--;
             }
-            if (ls.ButtonText("-", null) && MilkableMaresSettings.MilkInterval > 1)
+            if (ls.ButtonText("-") && MilkableMaresSettings.MilkInterval > 1)
             {
                 MilkableMaresSettings.MilkInterval--;
             }
@@ -92,11 +92,11 @@ namespace MilkableMares
             ls.Gap(32f);
             ls.Gap(32f);
 
-            if (ls.ButtonText("+", null))
+            if (ls.ButtonText("+"))
             {
                 MilkableMaresSettings.MilkLevel++;
             }
-            if (ls.ButtonText("+", null))
+            if (ls.ButtonText("+"))
             {
                 MilkableMaresSettings.MilkInterval++;
             }

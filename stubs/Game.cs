@@ -127,7 +127,7 @@ namespace Verse
         }
 
         public void Label(string label, float maxHeight = -1f, string tooltip = null) => Control(22f, label + (tooltip == null ? "" : $" ({tooltip})"));
-        public bool ButtonText(string label, string highlightTag = null) => Control(30f, $"[{label}]") != null;
+        public bool ButtonText(string label) => Control(30f, $"[{label}]") != null;
 
         public void CheckboxLabeled(string label, ref bool checkOn, string tooltip = null)
         {
