@@ -13,9 +13,8 @@ namespace MilkableMares
     {
         static StartUp()
         {
-            Assembly assembly = Assembly.GetExecutingAssembly();
             
-            Log.Message(string.Format("Milkable Mares: v{0}", assembly.GetName().Version));
+            Log.Message(string.Format("Milkable Mares: v{0}", Assembly.GetExecutingAssembly().GetName().Version));
 
             Global.lastMilkLevel = MilkableMaresSettings.MilkLevel;
             Global.lastMilkInterval = MilkableMaresSettings.MilkInterval;
