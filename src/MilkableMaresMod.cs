@@ -109,13 +109,13 @@ namespace MilkableMares
 
             // Example: raising MilkLevel from 9 to 12 makes this test true, so the def is
             // rewritten; saving again with no edits changes nothing.
-            if (MilkableMaresSettings.disableStallionYogurt != Global.lastYogurt ||
+            if (MilkableMaresSettings.disableStallionYogurt != Global.lastDisableStallionYogurt ||
                 MilkableMaresSettings.MilkLevel != Global.lastMilkLevel ||
                 MilkableMaresSettings.MilkInterval != Global.lastMilkInterval)
             {
                 Global.lastMilkLevel = MilkableMaresSettings.MilkLevel;
                 Global.lastMilkInterval = MilkableMaresSettings.MilkInterval;
-                Global.lastYogurt = MilkableMaresSettings.disableStallionYogurt;
+                Global.lastDisableStallionYogurt = MilkableMaresSettings.disableStallionYogurt;
                 if (GenScene.InPlayScene)
                 {
                     Messages.Message("MilkableMares_AlertReload".Translate(), MessageTypeDefOf.PositiveEvent);
@@ -143,6 +143,6 @@ namespace MilkableMares
     {
         public static int lastMilkLevel = 9;
         public static int lastMilkInterval = 1;
-        public static bool lastYogurt = true;
+        public static bool lastDisableStallionYogurt = true;
     }
 }

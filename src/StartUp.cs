@@ -18,7 +18,7 @@ namespace MilkableMares
 
             Global.lastMilkLevel = MilkableMaresSettings.MilkLevel;
             Global.lastMilkInterval = MilkableMaresSettings.MilkInterval;
-            Global.lastYogurt = MilkableMaresSettings.disableStallionYogurt;
+            Global.lastDisableStallionYogurt = MilkableMaresSettings.disableStallionYogurt;
             MilkableMaresMod.ChangeDefs();
         }
     }
