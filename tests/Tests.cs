@@ -61,7 +61,6 @@ public class Jobs
     [Fact]
     public void Save()
     {
-        GenScene.InPlayScene = false;
         MilkLevel = Global.lastMilkLevel + 1;
         Mod.WriteSettings();
         Assert.Equal((MilkLevel, MilkLevel), (Global.lastMilkLevel, Horse.milkAmount));
